@@ -21,6 +21,8 @@ namespace SetBackground
             IntPtr desktop = g.GetHdc();
             double LogicalScreenHeight = DPI.GetDeviceCaps(desktop, (int)DPI.DeviceCap.VERTRES) / dpiScale;
             int PhysicalScreenHeight = DPI.GetDeviceCaps(desktop, (int)DPI.DeviceCap.DESKTOPVERTRES);
+            g.ReleaseHdc(desktop);
+            g.Dispose();
             float screenScalingFactor = PhysicalScreenHeight / (float)LogicalScreenHeight;
             return screenScalingFactor;
         }

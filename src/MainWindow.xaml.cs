@@ -129,6 +129,7 @@ namespace SetBackground
             System.Drawing.Graphics dpiscale = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
             dpiOnBoot = (int)dpiscale.DpiX;
             dpiscaleOnBoot = dpiscale.DpiX/96;
+            dpiscale.Dispose();
 
             // scale
 
@@ -544,6 +545,7 @@ namespace SetBackground
             System.Drawing.Graphics dpiscale = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
             dpiOnBoot = (int)dpiscale.DpiX;
             dpiscaleOnBoot = dpiscale.DpiX/96;
+            dpiscale.Dispose();
 
             // scale
 
