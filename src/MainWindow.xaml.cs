@@ -329,7 +329,7 @@ namespace SetBackground
                 char separator = Convert.ToChar(Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                 h = h.Split(new char[] { separator }).First();
                 w = w.Split(new char[] { separator }).First();
-                ImgAspace_Value.Content = n.Scale;
+                ImgAspect_Value.Content = n.Scale;
                 ImgRes_Value.Content = w + "x" + h;
                 BtnApply.IsEnabled = true;
             }
