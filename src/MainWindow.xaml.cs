@@ -74,7 +74,7 @@ namespace SetBackground
 
             InitializeComponent();
 
-            List<string> safeFolders = CheckSafeFolders();
+            List<string> writableFolders = CheckSafeFolders();
 
             string GPOVerify = CheckGPOs();
             if (ConfigurationManager.AppSettings["IgnoreACLWarning"].ToLower() != "true")
@@ -87,7 +87,7 @@ namespace SetBackground
 
 
 
-                if (safeFolders != null  && safeFolders.Count > 0)
+                if (writableFolders != null  && writableFolders.Count > 0)
                 {
 
 
@@ -101,7 +101,7 @@ namespace SetBackground
                     WarningImg.Visibility = Visibility.Visible;
                     WarningImg.IsEnabled = true;
 
-                    string WarningFiles = string.Join(Environment.NewLine, safeFolders);
+                    string WarningFiles = string.Join(Environment.NewLine, writableFolders);
                     WarningImg.ToolTip += "Warning,the current user has write access to:" + Environment.NewLine + WarningFiles.ToLower();
                 }
 
@@ -187,13 +187,13 @@ namespace SetBackground
         {
             string GPOWarning = "" ;
             try { 
-            RegistryKey OurKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default);
-            RegistryKey NewTest = OurKey.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Policies");
+            RegistryKey currentUserKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default);
+            RegistryKey policiesKey = currentUserKey.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Policies");
 
-                if (RegKeyExists(NewTest, "System"))
+                if (RegKeyExists(policiesKey, "System"))
                 {
                     // A "wallpaper" value under Policies\System enforces a wallpaper, so setting one has no effect.
-                    if (NewTest.OpenSubKey("System").GetValueNames().Contains("wallpaper", StringComparer.OrdinalIgnoreCase))
+                    if (policiesKey.OpenSubKey("System").GetValueNames().Contains("wallpaper", StringComparer.OrdinalIgnoreCase))
                     {
                         MessageBox.Show("There's a policy enforcing a specific wallpaper." + Environment.NewLine + "(HKEY_CURRENT_USER\\Software\\Microsoft\\Windows\\CurrentVersion\\Policies\\System\\Wallpaper)", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                         Application.Current.Shutdown();
@@ -202,13 +202,13 @@ namespace SetBackground
                     }
                 }
 
-                if (RegKeyExists(NewTest, "ActiveDesktop"))
+                if (RegKeyExists(policiesKey, "ActiveDesktop"))
                 {
-                    object ID = NewTest.OpenSubKey("ActiveDesktop").GetValue("NoChangingWallPaper");
+                    object noChangingWallpaper = policiesKey.OpenSubKey("ActiveDesktop").GetValue("NoChangingWallPaper");
 
 
 
-                    if (ID == null || !ID.Equals(1))
+                    if (noChangingWallpaper == null || !noChangingWallpaper.Equals(1))
                     {
                         GPOWarning = "The current policy allows users to set the wallpaper.";
                     }
@@ -223,20 +223,20 @@ namespace SetBackground
         }
         public List<string> CheckSafeFolders()
         {
-            string binaryFile;
-            binaryFile = (Registry.LocalMachine.OpenSubKey("SOFTWARE\\SetBackground", false).GetValue("ConfigPath").ToString().ToLower());
+            string centralConfigPath;
+            centralConfigPath = Registry.LocalMachine.OpenSubKey("SOFTWARE\\SetBackground", false).GetValue("ConfigPath").ToString().ToLower();
             Configuration localConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            DirectoryInfo localConfigDir = new FileInfo(binaryFile).Directory;
-            List<string> safeDirs = new List<string>();
+            DirectoryInfo centralConfigDir = new FileInfo(centralConfigPath).Directory;
+            List<string> writableDirs = new List<string>();
             string path2 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
             UserSecurity security = new UserSecurity();
 
             string ExeDirValue = path2.Replace("file:\\", "");
             DirectoryInfo assemblyDirectoryInfo = new DirectoryInfo(ExeDirValue);
 
-            if (security.HasAccess(localConfigDir, FileSystemRights.Write))
+            if (security.HasAccess(centralConfigDir, FileSystemRights.Write))
             {
-                safeDirs.Add(localConfigDir.FullName);
+                writableDirs.Add(centralConfigDir.FullName);
             }
             if (!localConfig.HasFile)
             {
@@ -258,7 +258,7 @@ namespace SetBackground
             }
 
 
-            bool hasWhtacc = security.HasAccess(WPinfo, FileSystemRights.Write);
+            bool hasWriteAccess = security.HasAccess(WPinfo, FileSystemRights.Write);
 
 
 
@@ -269,12 +269,12 @@ namespace SetBackground
                 Environment.Exit(2);
             }
 
-            if (hasWhtacc)
+            if (hasWriteAccess)
             {
-                safeDirs.Add(WallpaperFolderValue);
+                writableDirs.Add(WallpaperFolderValue);
             }
 
-            return safeDirs;
+            return writableDirs;
         }
 
         public static UIElement FindUid(DependencyObject parent, string uid)
