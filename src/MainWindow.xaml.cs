@@ -91,13 +91,13 @@ namespace SetBackground
                 {
 
 
-                    var bitmap3 = new BitmapImage();
-                    bitmap3.BeginInit();
+                    var warningIcon = new BitmapImage();
+                    warningIcon.BeginInit();
 #pragma warning disable IDE1006 
-                    bitmap3.UriSource = new Uri("pack://application:,,,/Resources/pngsquare.com.ico", UriKind.Absolute);
+                    warningIcon.UriSource = new Uri("pack://application:,,,/Resources/pngsquare.com.ico", UriKind.Absolute);
 #pragma warning restore IDE1006 
-                    bitmap3.EndInit();
-                    WarningImg.Source = bitmap3;
+                    warningIcon.EndInit();
+                    WarningImg.Source = warningIcon;
                     WarningImg.Visibility = Visibility.Visible;
                     WarningImg.IsEnabled = true;
 
@@ -107,13 +107,13 @@ namespace SetBackground
 
                 if (WarningImg.ToolTip.ToString() != "")
                 {
-                    var bitmap3 = new BitmapImage();
-                    bitmap3.BeginInit();
+                    var warningIcon = new BitmapImage();
+                    warningIcon.BeginInit();
 #pragma warning disable IDE1006 
-                    bitmap3.UriSource = new Uri("pack://application:,,,/Resources/pngsquare.com.ico", UriKind.Absolute);
+                    warningIcon.UriSource = new Uri("pack://application:,,,/Resources/pngsquare.com.ico", UriKind.Absolute);
 #pragma warning restore IDE1006 
-                    bitmap3.EndInit();
-                    WarningImg.Source = bitmap3;
+                    warningIcon.EndInit();
+                    WarningImg.Source = warningIcon;
                     WarningImg.Visibility = Visibility.Visible;
                     WarningImg.IsEnabled = true;
                 }
@@ -126,10 +126,10 @@ namespace SetBackground
 
             double ScreenW = SystemParameters.PrimaryScreenWidth;
             double ScreenH = SystemParameters.PrimaryScreenHeight;
-            System.Drawing.Graphics dpiscale = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
-            dpiOnBoot = (int)dpiscale.DpiX;
-            dpiscaleOnBoot = dpiscale.DpiX/96;
-            dpiscale.Dispose();
+            System.Drawing.Graphics screenGraphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
+            dpiOnBoot = (int)screenGraphics.DpiX;
+            dpiscaleOnBoot = screenGraphics.DpiX/96;
+            screenGraphics.Dispose();
 
             // scale
 
@@ -176,8 +176,8 @@ namespace SetBackground
 
         internal void SetWallpaper(Uri ImagePath)
         {
-            Wallpaper.Style statusSelection = (Wallpaper.Style)(WPStyle.SelectedIndex);
-            Wallpaper.Set(ImagePath, statusSelection ,BGColorChoosen);
+            Wallpaper.Style style = (Wallpaper.Style)WPStyle.SelectedIndex;
+            Wallpaper.Set(ImagePath, style ,BGColorChoosen);
         }
         internal bool RegKeyExists(RegistryKey Parent, string SubKeyName)
         {
@@ -542,10 +542,10 @@ namespace SetBackground
             
             double ScreenW = SystemParameters.PrimaryScreenWidth;
             double ScreenH = SystemParameters.PrimaryScreenHeight;
-            System.Drawing.Graphics dpiscale = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
-            dpiOnBoot = (int)dpiscale.DpiX;
-            dpiscaleOnBoot = dpiscale.DpiX/96;
-            dpiscale.Dispose();
+            System.Drawing.Graphics screenGraphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
+            dpiOnBoot = (int)screenGraphics.DpiX;
+            dpiscaleOnBoot = screenGraphics.DpiX/96;
+            screenGraphics.Dispose();
 
             // scale
 
