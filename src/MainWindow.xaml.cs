@@ -39,7 +39,6 @@ namespace SetBackground
                 assemblyPath = Registry.LocalMachine.OpenSubKey("SOFTWARE\\SetBackground", false).GetValue("ConfigPath").ToString().ToLower().Replace(".exe.config", ".exe");
             }
             catch { MessageBox.Show("Error while getting registry value."); Application.Current.Shutdown(); Environment.Exit(-1); }
-            DpiScale dpiScale1 = VisualTreeHelper.GetDpi(this);
             if (!File.Exists(assemblyPath)) { MessageBox.Show(assemblyPath + ".config was not found"); Application.Current.Shutdown(); Environment.Exit(-1); }
 
             assemblyConfig = ConfigurationManager.OpenExeConfiguration(assemblyPath);
@@ -228,11 +227,7 @@ namespace SetBackground
             Configuration localConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             DirectoryInfo centralConfigDir = new FileInfo(centralConfigPath).Directory;
             List<string> writableDirs = new List<string>();
-            string path2 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
             UserSecurity security = new UserSecurity();
-
-            string ExeDirValue = path2.Replace("file:\\", "");
-            DirectoryInfo assemblyDirectoryInfo = new DirectoryInfo(ExeDirValue);
 
             if (security.HasAccess(centralConfigDir, FileSystemRights.Write))
             {
@@ -449,8 +444,6 @@ namespace SetBackground
             FSPreview.Focusable = true;
             FSPreview.Focus();
             FSPreview.Activate();
-            bool fsPreviewIsFocused = FSPreview.IsActive;
-            bool fsPreviewIsActive = FSPreview.IsFocused;
 
 
             GetImageListItems(CheckIgnoreScale.IsChecked == true);
@@ -459,8 +452,6 @@ namespace SetBackground
 
         private void Window_Initialized(object sender, EventArgs e)
         {
-            var ci = System.Globalization.CultureInfo.CurrentUICulture;
-            var ccul = System.Globalization.CultureInfo.CurrentCulture;
         }
 
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
