@@ -318,7 +318,7 @@ namespace SetBackground
             if (SelectedItemDetailed != null)
             {
                 Int32.TryParse(((ListBoxItem)SelectedItemDetailed).Name.Replace("item", ""), out int ID);
-                var n = (imageListItem)imageListItems.GetValue(ID);
+                var n = imageListItems[ID];
                 n.Imageinfo.TryGetValue("PixelHeight", out string h);
                 n.Imageinfo.TryGetValue("PixelWidth", out string w);
                 char separator = Convert.ToChar(Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator);
@@ -409,7 +409,7 @@ namespace SetBackground
         {
             string SetWallpaper_Text = System.Configuration.ConfigurationManager.AppSettings["SetWallpaperQuestion"];
             Int32.TryParse(((ListBoxItem)ImageListBox.SelectedItem).Name.Replace("item", ""), out int ID);
-            var n = (imageListItem)imageListItems.GetValue(ID);
+            var n = imageListItems[ID];
             if (n.Imageinfo.TryGetValue("UriSource", out string FilePath))
             {
                 string[] FilePathSplit = FilePath.Split(new char[] { '/' });
