@@ -469,7 +469,7 @@ namespace SetBackground
         {
             MainWindow.selectedStyle = ((ComboBox)sender).SelectedIndex;
 
-            int[] wpNeedsNoColor = new int[] { 0, 2, 3 };
+            int[] wpNeedsNoColor = new int[] { (int)Wallpaper.Style.Stretch, (int)Wallpaper.Style.Fill, (int)Wallpaper.Style.Tile };
             if (BGColor != null)
             {
                 BGColor.IsEnabled = true;
