@@ -74,10 +74,10 @@ namespace SetBackground
 
         public static void SetDesktopColor(Color color)
         {
-           byte r= Convert.ToByte(color.R), g = Convert.ToByte(color.G), b = Convert.ToByte(color.B);        
-            int[] first = new int[] { COLOR_DESKTOP };
-            uint[] second = new uint[] { RGB(r,g,b)};
-            SetSysColors(1, first, second);
+           byte r= color.R, g = color.G, b = color.B;        
+            int[] elements = new int[] { COLOR_DESKTOP };
+            uint[] rgbValues = new uint[] { RGB(r,g,b)};
+            SetSysColors(1, elements, rgbValues);
         }
         
     }
