@@ -35,15 +35,15 @@ namespace SetBackground
         }
         Image GetThumbnail(string Path)
         {
-            Image I = new Image();
-            I.Width = 310;
+            Image thumbnail = new Image();
+            thumbnail.Width = 310;
             BitmapImage bitmap = new BitmapImage();
             bitmap.BeginInit();
             bitmap.UriSource = new Uri(Path);
             bitmap.DecodePixelWidth = 600;
             bitmap.EndInit();
-            I.Source = bitmap;
-            return I;
+            thumbnail.Source = bitmap;
+            return thumbnail;
         }
 
         Dictionary<string, string> GetImageinfo(string Path)
@@ -53,16 +53,16 @@ namespace SetBackground
             Dictionary<string, string> ImageProp = new Dictionary<string, string>();
             System.Reflection.PropertyInfo[] properties = img.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
 
-            object O;
+            object value;
             foreach (var item in properties)
             {
                 if (item.Name != "Metadata")
                 {
                     try
                     {
-                        O = item.GetValue(img);
-                        if (O != null)
-                            ImageProp.Add(item.Name, O.ToString());
+                        value = item.GetValue(img);
+                        if (value != null)
+                            ImageProp.Add(item.Name, value.ToString());
                     }
                     catch
                     {
